@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class GameManager : MonoBehaviour 
+public class GameManager : Singelton<GameManager>
 {
     private GUIText pauseText = null;
     public bool startGame;

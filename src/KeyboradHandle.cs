@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class KeyboradHandle : MonoBehaviour
+public class KeyboradHandle : Singelton<KeyboradHandle>
 {
 	// Use this for initialization
 	void Start ()

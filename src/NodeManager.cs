@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-public class NodeManager : MonoBehaviour
+public class NodeManager : Singelton<NodeManager>
 {
 
 	public TrackManager trackManager;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class ScoreHandle : MonoBehaviour {
+public class ScoreHandle : Singelton<ScoreHandle> {
 
 	public enum FOOD {BANANA, CHERRY, LYCHEE, PEACH, PEAR, PINAPPLE, PLUM, STRABERY, WATERMELON, NUM_OF_FOODS} // sequence corresponse to food's sequence within ??? Prefabs/??? in hierarchy
 	private int[] ScoreArr = new int[(int)FOOD.NUM_OF_FOODS]; // corresponse to FOOD's element
