@@ -26,6 +26,9 @@ public class GameManager : Singelton<GameManager>
 		Singelton<ScoreHandle>.instance.SetTotalScore(0);
 		Singelton<SoundManager>.instance.PlayBackgroundMusic();
 		ClearGame();
+		Singelton<Movement>.instance.keyCount = 0;
+		Singelton<Movement>.instance.axis = Movement.AXIS.X_AXIS;
+		Singelton<Movement>.instance.speed = 0.05f;
 		GameObject head = Singelton<NodeManager>.instance.CreateHead();
 		bIsGameOver = false;
 	}
@@ -40,6 +43,7 @@ public class GameManager : Singelton<GameManager>
         startGame = true;
 		bIsGameOver = false;
 		// Re-enables the components that PauseGame disables.
+		Singelton<Movement>.instance.pause = false;
 		Singelton<Movement>.instance.enabled = true;
 		Singelton<FoodSpwan>.instance.enabled = true;
 		bShouldDisplayInitText = false;

@@ -38,6 +38,7 @@ public class Node : MonoBehaviour
 			Destroy(collision.gameObject);
 
 			Singelton<NodeManager>.instance.HandleCollision();
+			Singelton<NodeManager>.instance.UpdateSpeed();
 
 			Camera cam = GameObject.FindGameObjectWithTag("Head").GetComponentInChildren<Camera>();
 			Vector3 screenPosition = cam.WorldToScreenPoint(collision.gameObject.transform.position);

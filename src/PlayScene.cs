@@ -38,6 +38,9 @@ public class PlayScene: MonoBehaviour {
             mainCam.GetComponent<Camera>().fieldOfView = 120;
             DisplayInitText();
         }
+        else {
+            KeyboradHandle.instance.enabled = true;
+        }
     }
     void Update() {
         if (GameManager.instance.bShouldDisplayInitText) {

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 
 /// <summary>The example run as the player runs it: commands on its standard input, screens read back.</summary>
 public sealed class Game : IDisposable
@@ -48,6 +50,30 @@ public sealed class Game : IDisposable
 
 	/// <summary>New Game, then past Ready, Set and Go.</summary>
 	public void Start() { Do("click New Game", "wait 151"); }
+
+	/// <summary>Load, the first row, OK.</summary>
+	public void Load() { Do("click Load", "row 1", "click OKButton"); }
+
+	/// <summary>A game whose nodes stand at these x (z 0) and move along +X, with a fruit of this kind and place.</summary>
+	public static PlayerData Snake(int foodIndex, float foodX, float foodZ, params float[] nodes)
+	{
+		PlayerData data = new PlayerData { foodIndex = foodIndex, foodPos = new Vector3(foodX, 0.5f, foodZ), speed = 0.05f };
+		data.posCount = nodes.Length;
+		data.pos = nodes.Select(x => new Vector3(x, 0.7f, 0)).ToList();
+		data.offset = nodes.Select(x => new Vector3(0.05f, 0, 0)).ToList();
+		data.track = new List<TrackManager.Turn>();
+		return data;
+	}
+
+	/// <summary>Writes a save as the game does: NNNN.dat2 (the name) and NNNN.dat (the game).</summary>
+	public static string Save(PlayerData data, string folder = null, int id = 0)
+	{
+		folder = folder ?? Directory.CreateTempSubdirectory("snake").FullName;
+		string path = Path.Combine(folder, id.ToString().PadLeft(4, '0') + ".dat");
+		new Serializer().Serialize(new FileData { saveName = "save " + id }, path + "2");
+		new Serializer().Serialize(data, path);
+		return folder;
+	}
 
 	public string Line(string start)
 	{
