@@ -41,7 +41,6 @@ public class GameManager : Singelton<GameManager>
 			Singelton<SoundManager>.instance.PlayBackgroundMusic();
 		}
         startGame = true;
-		bIsGameOver = false;
 		// Re-enables the components that PauseGame disables.
 		Singelton<Movement>.instance.pause = false;
 		Singelton<Movement>.instance.enabled = true;

@@ -221,6 +221,7 @@ public class MenuManager : MonoBehaviour {
 		// match the save.
 		GameObject go = Singelton<FoodSpwan>.instance.CreateFoodInstanceByIndex (data.foodIndex);
 		Singelton<FoodSpwan>.instance.foodInstance = go;
+		Singelton<FoodSpwan>.instance.foodIndex = data.foodIndex;
 		go.transform.position = data.foodPos;
 		Singelton<ScoreHandle>.instance.SetTotalScore (data.score);
 		Singelton<GameManager>.instance.SetGameOver (data.isGameOver);
@@ -411,6 +412,7 @@ public class MenuManager : MonoBehaviour {
 		// Only the .dat2 name files are listed; the game state in the matching .dat file is read
 		// only when a slot is loaded.
 		FileInfo[] info = dir.GetFiles ("*.dat2");
+		Array.Sort (info, (a, b) => string.CompareOrdinal (a.Name, b.Name));
 		filesInfo = info;
 		int totalFiles = info.Length;
 		if (isSaveGame == true) {

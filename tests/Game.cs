@@ -48,8 +48,8 @@ public sealed class Game : IDisposable
 
 	public bool Ended() { return process.WaitForExit(10000); }
 
-	/// <summary>New Game, then past Ready, Set and Go.</summary>
-	public void Start() { Do("click New Game", "wait 151"); }
+	/// <summary>New Game, then past Ready, Set and Go, until the first fruit is there.</summary>
+	public void Start() { Do("click New Game", "wait 152"); }
 
 	/// <summary>Load, the first row, OK.</summary>
 	public void Load() { Do("click Load", "row 1", "click OKButton"); }
