@@ -16,12 +16,14 @@ public static class Program
 	static GameObject rowPrefab;
 	static GameObject textPrefab;
 
-	/// <summary>The argument, if any, is the folder for saves (Application.persistentDataPath).</summary>
+	/// <summary>The arguments, both optional: the folder for saves (Application.persistentDataPath), and a seed for Random.</summary>
 	public static void Main(string[] args)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "snake");
 		Directory.CreateDirectory(Application.persistentDataPath);
+		if (args.Length > 1)
+			UnityEngine.Random.InitState(int.Parse(args[1]));
 		BuildPrefabs();
 		SceneManager.builders["MenuScene"] = BuildMenuScene;
 		SceneManager.builders["PlayScene"] = BuildPlayScene;

@@ -57,10 +57,29 @@ public class GameManager : Singelton<GameManager>
 		{
 			play.EnableGameOverText(true);
 		}
+		// Called again when a finished game is shown again, so the score is kept only once.
+		if (!bIsGameOver)
+		{
+			KeepTopScore();
+		}
 		bIsGameOver = true;
 		// PauseGame disables Movement and FoodSpwan, so the fruit stops spinning and is not
 		// respawned.
 		PauseGame();
+	}
+
+	private void KeepTopScore()
+	{
+		bool bErrorHappend = false;
+		string path = Application.persistentDataPath + "/topScores.d";
+		TopScoresData data = Singelton<Serializer>.instance.DeserializeTopScores(ref bErrorHappend, path);
+		if (!bErrorHappend)
+			data = new TopScoresData();
+		data.scores.Add(Singelton<ScoreHandle>.instance.GetTotalScore());
+		data.scores.Sort((a, b) => b.CompareTo(a));
+		if (data.scores.Count > 10)
+			data.scores.RemoveAt(10);
+		Singelton<Serializer>.instance.Serialize(data, path);
 	}
 
 	public void PauseGame()

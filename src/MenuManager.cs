@@ -441,6 +441,7 @@ public class MenuManager : MonoBehaviour {
 		bNewSaveGameSelected = false;
 		listCanvas.enabled = false;
 		inputFields.ForEach ((field => Destroy (field)));
+		guiTextList.ForEach ((text => Destroy (text)));
 	}
 	public void BackButtonClicked()
 	{
@@ -492,6 +493,24 @@ public class MenuManager : MonoBehaviour {
 
     public void Top10()
 	{
+		GameObject.Find ("OKButton").GetComponent<Button> ().interactable = false;
+		GameObject.Find ("LeftButton").GetComponent<Button> ().interactable = false;
+		GameObject.Find ("RightButton").GetComponent<Button> ().interactable = false;
+		listCanvas.enabled = true;
+		inputFieldY = initialInputFieldY;
+		bool bErrorHappend = false;
+		TopScoresData data = Singelton<Serializer>.instance.DeserializeTopScores (ref bErrorHappend, Application.persistentDataPath + "/topScores.d");
+		if (bErrorHappend) {
+			// The scores are kept best first, one row each.
+			foreach (int score in data.scores) {
+				guiTextInstance = Instantiate (textPrefab, new Vector3 (0, inputFieldY, 0), Quaternion.identity) as GameObject;
+				guiTextInstance.transform.SetParent (panel.transform, false);
+				guiTextInstance.GetComponent<Text> ().text = score.ToString ();
+				inputFieldY += -inputFieldHeight;
+				guiTextList.Add (guiTextInstance);
+			}
+		}
+		inputFieldY = initialInputFieldY;
 	}
 }
 
@@ -522,4 +541,10 @@ public class FileData
 public class FilesData
 {
 	public int lastFileId;
+}
+
+[Serializable]
+public class TopScoresData
+{
+	public List<int> scores = new List<int>();
 }

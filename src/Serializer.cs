@@ -106,6 +106,15 @@ public class Serializer : MonoBehaviour {
         stream.Close();
     }
 
+    public void Serialize(TopScoresData data, string fileName) {
+
+        FileStream stream = File.Create(fileName);   //fileName=persistantDataPath+"/topScores.d" -> writes or over-write topScores.d
+
+        BinaryFormatter bFormatter = new BinaryFormatter(); //transform the data into a binary and save it
+        bFormatter.Serialize(stream, data);
+        stream.Close();
+    }
+
     public PlayerData Deserialize(ref bool status, string fileName) {
 
         PlayerData playerData = null;
@@ -171,6 +180,26 @@ public class Serializer : MonoBehaviour {
         }
 
         return file;
+    }
+
+    public TopScoresData DeserializeTopScores(ref bool status, string fileName) {
+
+        TopScoresData scores = null;
+
+        if (File.Exists(fileName)) { //fileName=persistantDataPath+"/topScores.d"
+            BinaryFormatter bFormatter = new BinaryFormatter();
+            FileStream stream = File.Open(fileName, FileMode.Open);
+
+            scores = (TopScoresData)bFormatter.Deserialize(stream);
+
+            stream.Close();
+            status = true;
+        }
+        else {
+            status = false;
+        }
+
+        return scores;
     }
 
 }

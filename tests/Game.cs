@@ -21,6 +21,7 @@ public sealed class Game : IDisposable
 		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
 		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "example.dll"));
 		start.ArgumentList.Add(this.folder);
+		start.ArgumentList.Add("1");
 		process = Process.Start(start);
 		process.ErrorDataReceived += (sender, e) => { };
 		process.BeginErrorReadLine();
@@ -74,6 +75,9 @@ public sealed class Game : IDisposable
 		new Serializer().Serialize(data, path);
 		return folder;
 	}
+
+	/// <summary>The open list's rows, joined by |.</summary>
+	public string Rows() { return string.Join("|", screen.Split('\n').Where(l => l.StartsWith("row ")).Select(l => l.Split(": ")[1])); }
 
 	public string Line(string start)
 	{

@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>Save, Load, the list's pages, and Back, played through the example.</summary>
 public class SaveTests
 {
-	static string Rows(Game game) { return string.Join("|", game.screen.Split('\n').Where(l => l.StartsWith("row ")).Select(l => l.Split(": ")[1])); }
-
 	[Fact]
 	public void SaveWritesTheThreeFilesIdsGoOnAcrossRunsAndAChosenRowIsOverwritten()
 	{
@@ -23,9 +21,9 @@ public class SaveTests
 		using Game game = new Game(folder);
 		game.Start();
 		game.Do("Escape", "click Save");
-		Assert.Equal("New Save Game|save one", Rows(game).Replace("one", "save one"));
+		Assert.Equal("New Save Game|one", game.Rows());
 		game.Do("row 1", "type two", "click OKButton", "click Save", "row 3", "type three", "click OKButton", "click Load");
-		Assert.Equal("two [read-only]|three [read-only]", Rows(game));
+		Assert.Equal("two [read-only]|three [read-only]", game.Rows());
 		Assert.Equal(5, Directory.GetFiles(folder).Length);
 		Assert.True(File.Exists(Path.Combine(folder, "0001.dat")));
 	}
@@ -45,7 +43,7 @@ public class SaveTests
 		game.Do("click Resume", "wait 20");
 		string moved = game.Line("snake ");
 		game.Do("Escape", "click Load");
-		Assert.Equal("save 5 [read-only]|mine [read-only]", Rows(game));
+		Assert.Equal("save 5 [read-only]|mine [read-only]", game.Rows());
 		game.Do("row 2", "click OKButton");
 		Assert.Equal(saved[..2], new[] { game.Line("snake "), game.Line("fruit ").Split(',')[0] });
 		Assert.Equal("0.055, turns 1", game.Line("speed "));
@@ -71,20 +69,20 @@ public class SaveTests
 		using Game game = new Game(folder);
 		game.Start();
 		game.Do("Escape", "click Save");
-		Assert.Equal("New Save Game|save 6|save 5|save 4|save 3", Rows(game));
+		Assert.Equal("New Save Game|save 6|save 5|save 4|save 3", game.Rows());
 		Assert.EndsWith(": not clickable", game.Line("button LeftButton at x "));
 		game.Do("click RightButton");
-		Assert.Equal("save 2|save 1|save 0", Rows(game));
+		Assert.Equal("save 2|save 1|save 0", game.Rows());
 		Assert.EndsWith(": not clickable", game.Line("button RightButton at x "));
 		game.Do("click LeftButton");
-		Assert.Equal("New Save Game|save 6|save 5|save 4|save 3", Rows(game));
+		Assert.Equal("New Save Game|save 6|save 5|save 4|save 3", game.Rows());
 		game.Do("click BackButton", "click Load");
-		Assert.Equal("save 6|save 5|save 4|save 3|save 2", Rows(game).Replace(" [read-only]", ""));
+		Assert.Equal("save 6|save 5|save 4|save 3|save 2", game.Rows().Replace(" [read-only]", ""));
 		game.Do("click RightButton");
-		Assert.Equal("save 1|save 0", Rows(game).Replace(" [read-only]", ""));
+		Assert.Equal("save 1|save 0", game.Rows().Replace(" [read-only]", ""));
 		Assert.EndsWith(": not clickable", game.Line("button OKButton at x "));
 		game.Do("click LeftButton");
-		Assert.Equal("save 6|save 5|save 4|save 3|save 2", Rows(game).Replace(" [read-only]", ""));
+		Assert.Equal("save 6|save 5|save 4|save 3|save 2", game.Rows().Replace(" [read-only]", ""));
 	}
 
 	[Fact]
@@ -93,7 +91,7 @@ public class SaveTests
 		using Game game = new Game();
 		game.Do("click Load");
 		Assert.Equal("Load", game.Line("text OKButton/Text: "));
-		Assert.Equal("", Rows(game));
+		Assert.Equal("", game.Rows());
 		Assert.EndsWith(": not clickable", game.Line("button RightButton at x "));
 		game.Do("click BackButton");
 		Assert.Null(game.Line("text OKButton/Text: "));
