@@ -192,8 +192,9 @@ public static class Program
 		Action[] clicks = { menu.NewGame, menu.ResumeGame, menu.SaveGame, menu.LoadGame, menu.Top10, menu.QuitGame };
 		for (int i = 0; i < names.Length; i++)
 			MakeButton(names[i], canvas, 0, 100 - 40 * i, clicks[i]);
-		menu.resumebutton = canvas.GetComponentsInChildren<Button>()[1];
-		menu.savebutton = canvas.GetComponentsInChildren<Button>()[2];
+		Button[] buttons = canvas.GetComponentsInChildren<Button>();
+		menu.resumebutton = buttons[1];
+		menu.savebutton = buttons[2];
 		menu.inputFieldPrefab = rowPrefab;
 		menu.textPrefab = textPrefab;
 		menu.enterButtonSpeed = 5;

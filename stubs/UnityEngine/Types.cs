@@ -2,7 +2,6 @@
 // components that the scripts use.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -116,7 +115,8 @@ namespace UnityEngine
 		/// <summary>The host stores a prefab: it leaves the scene (no frames, not found) and is only cloned.</summary>
 		public static GameObject Add(string path, GameObject prefab)
 		{
-			World.objects.RemoveAll(o => prefab.Tree().Contains(o));
+			foreach (GameObject o in prefab.Tree())
+				World.objects.Remove(o);
 			return prefabs[path] = prefab;
 		}
 	}
