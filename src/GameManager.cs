@@ -70,10 +70,10 @@ public class GameManager : Singelton<GameManager>
 
 	private void KeepTopScore()
 	{
-		bool bErrorHappend = false;
+		bool bFileRead = false;
 		string path = Application.persistentDataPath + "/topScores.d";
-		TopScoresData data = Singelton<Serializer>.instance.DeserializeTopScores(ref bErrorHappend, path);
-		if (!bErrorHappend)
+		TopScoresData data = Singelton<Serializer>.instance.DeserializeTopScores(ref bFileRead, path);
+		if (!bFileRead)
 			data = new TopScoresData();
 		data.scores.Add(Singelton<ScoreHandle>.instance.GetTotalScore());
 		data.scores.Sort((a, b) => b.CompareTo(a));

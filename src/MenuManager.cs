@@ -72,10 +72,10 @@ public class MenuManager : MonoBehaviour {
 	}
 	void Start()
 	{
-		bool bErrorHappend = false;
+		bool bFileRead = false;
 		string path = Application.persistentDataPath + "/filesData.d";
-		FilesData data = Singelton<Serializer>.instance.DeserializeFiles(ref bErrorHappend, path);
-		if (bErrorHappend) 
+		FilesData data = Singelton<Serializer>.instance.DeserializeFiles(ref bFileRead, path);
+		if (bFileRead) 
 			lastFileId = data.lastFileId;
 		else
 			lastFileId = 0;
@@ -392,9 +392,9 @@ public class MenuManager : MonoBehaviour {
 		// makes Convert.ToInt32 throw.
 		int id = Convert.ToInt32 (Path.GetFileNameWithoutExtension (fileInfo.Name));
 		string path = fileInfo.FullName;
-		bool bErrorHappend = false;
-		FileData data = Singelton<Serializer>.instance.DeserializeFile (ref bErrorHappend, path);
-		if (bErrorHappend) {
+		bool bFileRead = false;
+		FileData data = Singelton<Serializer>.instance.DeserializeFile (ref bFileRead, path);
+		if (bFileRead) {
 			inputFields.Add (CreateInputField (data.saveName, id));
 		}
 	}
@@ -471,9 +471,9 @@ public class MenuManager : MonoBehaviour {
 			Singelton<Serializer>.instance.Serialize (pdata, filePath);
 		}
 		else {
-			bool bErrorHappend = false;
-			PlayerData pdata = Singelton<Serializer>.instance.Deserialize (ref bErrorHappend, filePath);
-			if (bErrorHappend) {
+			bool bFileRead = false;
+			PlayerData pdata = Singelton<Serializer>.instance.Deserialize (ref bFileRead, filePath);
+			if (bFileRead) {
 				isGameAlreadyLoaded = true;
 				SetGameData (pdata);
 				Singelton<GameManager>.instance.LoadGame ();
@@ -498,9 +498,9 @@ public class MenuManager : MonoBehaviour {
 		GameObject.Find ("RightButton").GetComponent<Button> ().interactable = false;
 		listCanvas.enabled = true;
 		inputFieldY = initialInputFieldY;
-		bool bErrorHappend = false;
-		TopScoresData data = Singelton<Serializer>.instance.DeserializeTopScores (ref bErrorHappend, Application.persistentDataPath + "/topScores.d");
-		if (bErrorHappend) {
+		bool bFileRead = false;
+		TopScoresData data = Singelton<Serializer>.instance.DeserializeTopScores (ref bFileRead, Application.persistentDataPath + "/topScores.d");
+		if (bFileRead) {
 			// The scores are kept best first, one row each.
 			foreach (int score in data.scores) {
 				guiTextInstance = Instantiate (textPrefab, new Vector3 (0, inputFieldY, 0), Quaternion.identity) as GameObject;
