@@ -57,12 +57,12 @@ public class MenuManager : MonoBehaviour {
 	/// Cursor into filesInfo for the next file to list; the list is walked from the last index
 	/// down.
 	/// </summary>
-	private int i;
+	private int fileIndex;
 	/// <summary>
 	/// Index in filesInfo of the first file shown on the current page; paging back is computed from
 	/// it.
 	/// </summary>
-	private	int startI;
+	private	int startFileIndex;
 
 	void OnGUI()
 	{
@@ -238,13 +238,13 @@ public class MenuManager : MonoBehaviour {
 	{
 	}
 	/// <summary>
-	/// Lists up to five rows starting at filesInfo[i], newest first, and leaves i on the first file
-	/// of the next page. On page 1 of Save the "New Save Game" row uses one of the five slots, so
-	/// only four files fit.
+	/// Lists up to five rows starting at filesInfo[fileIndex], newest first, and leaves fileIndex on
+	/// the first file of the next page. On page 1 of Save the "New Save Game" row uses one of the
+	/// five slots, so only four files fit.
 	/// </summary>
 	void CreateNextPage()
 	{
-		startI = i;
+		startFileIndex = fileIndex;
 		int j = 1;
 		if (isSaveGame) {
 			if (pageId == 1) {
@@ -252,41 +252,41 @@ public class MenuManager : MonoBehaviour {
 				j++;
 			}
 		}
-		while (i >= 0) {
-			FileToScreen (filesInfo [i]);
+		while (fileIndex >= 0) {
+			FileToScreen (filesInfo [fileIndex]);
 			if (j == 5) {
-				i--;
+				fileIndex--;
 				break;
 			}
-			i--;
+			fileIndex--;
 			j++;
 		}
 	}
 	void CreatePreviousPage()
 	{
 		// Goes back to the previous page's first index: one page is 5 files, or 4 on page 1 of
-		// Save. With 12 files and startI 6, tempstartI is 11 and the loop lists indices 11 down to
-		// 7.
-		int tempstartI = startI + 5;
-		int tempendI = startI;
-		startI = tempstartI;
+		// Save. With 12 files and startFileIndex 6, tempStartFileIndex is 11 and the loop lists
+		// indices 11 down to 7.
+		int tempStartFileIndex = startFileIndex + 5;
+		int tempEndFileIndex = startFileIndex;
+		startFileIndex = tempStartFileIndex;
 		int j = 1;
 		if (isSaveGame) {
 			if (pageId == 1) {
 				inputFields.Add (CreateInputField ("New Save Game", -1));
 				j++;
-				tempstartI--;
+				tempStartFileIndex--;
 			}
 		}
-		i = tempstartI;
-		// Stops before tempendI, the first index of the page being left.
-		while (i > tempendI) {
-			FileToScreen (filesInfo [i]);
+		fileIndex = tempStartFileIndex;
+		// Stops before tempEndFileIndex, the first index of the page being left.
+		while (fileIndex > tempEndFileIndex) {
+			FileToScreen (filesInfo [fileIndex]);
 			if (j == 5) {
-				i--;
+				fileIndex--;
 				break;
 			}
-			i--;
+			fileIndex--;
 			j++;
 		}
 	}
@@ -428,7 +428,7 @@ public class MenuManager : MonoBehaviour {
 			GameObject.Find ("RightButton").GetComponent<Button> ().interactable = false;
 		else
 			GameObject.Find ("RightButton").GetComponent<Button> ().interactable = true;
-		i = info.Length - 1;
+		fileIndex = info.Length - 1;
 		CreateNextPage ();
 		inputFieldY = initialInputFieldY;
 	}
