@@ -29,7 +29,7 @@ public class GameManager : Singelton<GameManager>
 		Singelton<Movement>.instance.keyCount = 0;
 		Singelton<Movement>.instance.axis = Movement.AXIS.X_AXIS;
 		Singelton<Movement>.instance.speed = 0.05f;
-		GameObject head = Singelton<NodeManager>.instance.CreateHead();
+		Singelton<NodeManager>.instance.CreateHead();
 		bIsGameOver = false;
 	}
 

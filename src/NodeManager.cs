@@ -88,7 +88,7 @@ public class NodeManager : Singelton<NodeManager>
 	{
 		// Index 0 is the head; the turn is recorded at its position.
 		Transform tr = nodes.GetList()[0].transform;
-		trackManager.Add(new Vector3(tr.position.x, tr.position.y, tr.position.z), new Vector3(x, y, z));
+		trackManager.Add(tr.position, new Vector3(x, y, z));
   }
 
 	public void UpdateMovement()

@@ -63,8 +63,6 @@ public class TrackManager {
         for (int i = 0; i < track.Count; ++i) {
             Turn turn = track[i];
 
-            Vector3 myLastOffset = nd.GetComponent<Node>().GetMoveOffset();
-
             bool hitTurn = (nd.transform.position - turn.position).sqrMagnitude < 0.001;
             if (hitTurn) {
 
