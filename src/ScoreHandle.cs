@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class ScoreHandle : Singelton<ScoreHandle> {
 
-	public enum FOOD {BANANA, CHERRY, LYCHEE, PEACH, PEAR, PINAPPLE, PLUM, STRABERY, WATERMELON, NUM_OF_FOODS} // sequence corresponse to food's sequence within ??? Prefabs/??? in hierarchy
+	public enum FOOD {BANANA, CHERRY, LYCHEE, PEACH, PEAR, PINAPPLE, PLUM, STRABERY, WATERMELON, NUM_OF_FOODS} // sequence corresponds to FoodSpwan.FOOD, the fruits loaded from Resources/Fruits
 	private int[] ScoreArr = new int[(int)FOOD.NUM_OF_FOODS]; // corresponse to FOOD's element
     private int totalScore = 0;
     public GUIText totalScoreText;

@@ -74,7 +74,7 @@ public class Serializer : MonoBehaviour {
 
     public void Serialize(FilesData data, string fileName) {
 
-        FileStream stream = File.Create(fileName);   //fileName=persistantDataPath+"/playerFiles.dat" -> writes or over-write playerFiles.dat
+        FileStream stream = File.Create(fileName);   //fileName=persistantDataPath+"/filesData.d" -> writes or over-write filesData.d
 
         BinaryFormatter bFormatter = new BinaryFormatter(); //transform the data into a binary and save it
         bFormatter.Serialize(stream, data);
@@ -85,7 +85,7 @@ public class Serializer : MonoBehaviour {
 
     public void Serialize(FileData data, string fileName) {
 
-        FileStream stream = File.Create(fileName);   //fileName=persistantDataPath+"/playerFiles.dat" -> writes or over-write playerFiles.dat
+        FileStream stream = File.Create(fileName);   //fileName=persistantDataPath+"/0007.dat2" -> writes or over-write 0007.dat2
 
         BinaryFormatter bFormatter = new BinaryFormatter(); //transform the data into a binary and save it
         bFormatter.Serialize(stream, data);
@@ -94,7 +94,7 @@ public class Serializer : MonoBehaviour {
 
     public void Serialize(PlayerData data, string fileName) {
 
-        FileStream stream = File.Create(fileName);   //fileName=persistantDataPath+"/playerData.dat" -> writes or over-write playerData.dat
+        FileStream stream = File.Create(fileName);   //fileName=persistantDataPath+"/0007.dat" -> writes or over-write 0007.dat
 
         BinaryFormatter bFormatter = new BinaryFormatter(); //transform the data into a binary and save it
 
@@ -119,7 +119,7 @@ public class Serializer : MonoBehaviour {
 
         PlayerData playerData = null;
 
-        if (File.Exists(fileName)) //fileName=persistantDataPath+"/playerData.dat"
+        if (File.Exists(fileName)) //fileName=persistantDataPath+"/0007.dat"
         {
             BinaryFormatter bFormatter = new BinaryFormatter();
 
@@ -146,7 +146,7 @@ public class Serializer : MonoBehaviour {
 
         FilesData files = null;
 
-        if (File.Exists(fileName)) { //fileName=persistantDataPath+"/playerFiles.dat"
+        if (File.Exists(fileName)) { //fileName=persistantDataPath+"/filesData.d"
             BinaryFormatter bFormatter = new BinaryFormatter();
             FileStream stream = File.Open(fileName, FileMode.Open);
 
@@ -166,7 +166,7 @@ public class Serializer : MonoBehaviour {
 
         FileData file = null;
 
-        if (File.Exists(fileName)) { //fileName=persistantDataPath+"/playerFiles.dat"
+        if (File.Exists(fileName)) { //fileName=persistantDataPath+"/0007.dat2"
             BinaryFormatter bFormatter = new BinaryFormatter();
             FileStream stream = File.Open(fileName, FileMode.Open);
 
