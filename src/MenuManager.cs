@@ -333,9 +333,8 @@ public class MenuManager : MonoBehaviour {
 			return;
 		}
 		bNewSaveGameSelected = false;
-		// The new slot row is found by its text, so a saved game with this exact name is also
-		// treated as a new slot.
-		if (inputField.text == "New Save Game") {
+		// The new slot row is found by its fileId of -1, which stays while the user types a name.
+		if (obj.GetComponent<InputFieldData> ().fileId == -1) {
 			bNewSaveGameSelected = true;
 		}
 		Image img = inputField.GetComponent<Image> ();

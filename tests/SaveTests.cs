@@ -22,7 +22,7 @@ public class SaveTests
 		game.Start();
 		game.Do("Escape", "click Save");
 		Assert.Equal("New Save Game|one", game.Rows());
-		game.Do("row 1", "type two", "click OKButton", "click Save", "row 3", "type three", "click OKButton", "click Load");
+		game.Do("row 1", "type two", "row 1", "click OKButton", "click Save", "row 3", "type three", "click OKButton", "click Load");
 		Assert.Equal("two [read-only]|three [read-only]", game.Rows());
 		Assert.Equal(5, Directory.GetFiles(folder).Length);
 		Assert.True(File.Exists(Path.Combine(folder, "0001.dat")));
