@@ -40,7 +40,7 @@ public class NodeManager : Singelton<NodeManager>
 	}
 	public void StartMove()
 	{
-		GameObject.Find("Head").GetComponent<Node>().SetMoveOffset(new Vector3(Singelton<Movement>.instance.speed, 0, 0)); //gives to the head to move to the right
+		headInstance.GetComponent<Node>().SetMoveOffset(new Vector3(Singelton<Movement>.instance.speed, 0, 0)); //gives to the head to move to the right
 	}
 
 	void Update()
