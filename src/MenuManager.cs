@@ -69,6 +69,7 @@ public class MenuManager : MonoBehaviour {
 		background = GameObject.Find("BackgroundImage");
 		Rect rect = background.GetComponent<RectTransform> ().rect;
 		rect.Set(0, 0, GameObject.Find("Canvas").GetComponent<RectTransform> ().rect.width, GameObject.Find("Canvas").GetComponent<RectTransform> ().rect.height);
+		background.GetComponent<RectTransform> ().sizeDelta = new Vector2 (rect.width, rect.height);
 	}
 	void Start()
 	{

@@ -156,6 +156,9 @@ namespace UnityEngine
 	public class RectTransform : Component
 	{
 		public Rect rect;
+
+		/// <summary>With the anchors together, as here, the size is the rect's.</summary>
+		public Vector2 sizeDelta { set { rect.width = value.x; rect.height = value.y; } }
 	}
 
 	public class Canvas : Behaviour { }
