@@ -11,7 +11,7 @@ public class NodeManager : Singelton<NodeManager>
 	public GameObject nodePrefab;
 
 	private float NodeRadius;
-	private bool isNodePending = false;
+	private int pendingNodes = 0;
 
 	public GameObject headInstance;
 
@@ -46,11 +46,11 @@ public class NodeManager : Singelton<NodeManager>
 	void Update()
 	{
 		// Retries every frame a growth that was deferred because the new tail would have gone past
-		// the edge.
-		if (isNodePending == true)
+		// the edge; HandleCollision counts it again if it is still deferred.
+		if (pendingNodes > 0)
 		{
-			if (HandleCollision() == true)
-				isNodePending = false;
+			pendingNodes--;
+			HandleCollision();
 		}
 	}
 
@@ -117,7 +117,7 @@ public class NodeManager : Singelton<NodeManager>
         // node.
         if (!CheckInstancePosition(lastNode))
         {
-			isNodePending = true;
+			pendingNodes++;
             return false;
         }
 		nodeInstance = CreateNewNode(lastNode.transform.position);
