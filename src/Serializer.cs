@@ -128,7 +128,7 @@ public class Serializer : MonoBehaviour {
             selector.AddSurrogate(typeof(Vector3), new StreamingContext(StreamingContextStates.All), v3Surrogate);
             bFormatter.SurrogateSelector = selector;
 
-            FileStream stream = File.Open(fileName, FileMode.Open);
+            using FileStream stream = File.Open(fileName, FileMode.Open);
 
             playerData = (PlayerData)bFormatter.Deserialize(stream);
 
@@ -148,7 +148,7 @@ public class Serializer : MonoBehaviour {
 
         if (File.Exists(fileName)) { //fileName=persistantDataPath+"/filesData.d"
             BinaryFormatter bFormatter = new BinaryFormatter();
-            FileStream stream = File.Open(fileName, FileMode.Open);
+            using FileStream stream = File.Open(fileName, FileMode.Open);
 
             files = (FilesData)bFormatter.Deserialize(stream);
 
@@ -168,7 +168,7 @@ public class Serializer : MonoBehaviour {
 
         if (File.Exists(fileName)) { //fileName=persistantDataPath+"/0007.dat2"
             BinaryFormatter bFormatter = new BinaryFormatter();
-            FileStream stream = File.Open(fileName, FileMode.Open);
+            using FileStream stream = File.Open(fileName, FileMode.Open);
 
             file = (FileData)bFormatter.Deserialize(stream);
 
@@ -188,7 +188,7 @@ public class Serializer : MonoBehaviour {
 
         if (File.Exists(fileName)) { //fileName=persistantDataPath+"/topScores.d"
             BinaryFormatter bFormatter = new BinaryFormatter();
-            FileStream stream = File.Open(fileName, FileMode.Open);
+            using FileStream stream = File.Open(fileName, FileMode.Open);
 
             scores = (TopScoresData)bFormatter.Deserialize(stream);
 
